@@ -36,6 +36,7 @@ public abstract class PurchaseGateButton : UIButtonOnClickAction, IPurchaseMaker
         base.Awake();
 
         Buyer = Singleton<SBB_Player>.Instance.GetPlayerComponent<IPurchaseMaker>();
+        Buyer.AddObserver(this);
     }
 
     /// <summary>

@@ -1,0 +1,9 @@
+/// <summary>
+/// Keeps the best score of each song.
+/// </summary>
+public interface IHighscoreKeeper
+{
+    int GetCurrentSongHighscore();
+    int GetHighscore(string itemName);
+    bool CheckForHighscore(string itemName, int score);
+}

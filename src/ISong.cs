@@ -1,0 +1,7 @@
+/// <summary>
+/// A playable song.
+/// </summary>
+public interface ISong
+{
+    string Name { get; }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Particle prefabs of the BBZ_InstanceFactory; the value is the prefab's index.
+/// </summary>
+public enum Particles
+{
+    ShieldParticle
+}

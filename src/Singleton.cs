@@ -1,0 +1,33 @@
+using FullInspector;
+using UnityEngine;
+
+/// <summary>
+/// Gives the scene's one T through Instance, found again whenever the cached one is gone.
+/// </summary>
+public class Singleton<T> : BaseBehavior where T : MonoBehaviour
+{
+    private static T _instance;
+
+    public static T Instance
+    {
+        get
+        {
+            if (!_instance)
+            {
+                _instance = FindObjectOfType<T>();
+            }
+            return _instance;
+        }
+    }
+
+    protected override void Awake()
+    {
+        base.Awake();
+
+        // The first instance to wake is kept, so later lookups need not search the scene.
+        if (!_instance)
+        {
+            _instance = this as T;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Track ids inside a song's Koreography, named by ToString().
+/// </summary>
+public enum TrackNames
+{
+    Beat
+}
