@@ -168,6 +168,7 @@ public class GameScene
 
         Camera = Make("Main Camera", Root, typeof(Camera)).GetComponent<Camera>();
         Camera.transform.localPosition = new Vector3(0, 0, -10);
+        Camera.backgroundColor = Hex("#202020");
         Watch(Camera.gameObject.AddComponent<ChangeCameraBackgroundColor>(), EThemeColors.Background);
 
         Hero = Make("Ball", Root, typeof(SpriteRenderer), typeof(LoadCurrentCharacterSprite), typeof(TweenBasedMotor), typeof(BeatBallExtraLives));
@@ -206,7 +207,7 @@ public class GameScene
     private void BuildMainMenu(UIElement mainMenu, UIElement shop)
     {
         var menu = mainMenu.gameObject;
-        Watch(Label("Title", menu, "Swipe the Beat").gameObject.AddComponent<ChangeTextColor>(), EThemeColors.Text);
+        Set(Watch(Label("Title", menu, "Swipe the Beat").gameObject.AddComponent<ChangeTextColor>(), EThemeColors.Text), "_refreshOnEnable", true);
         var songPage = Page("Song Page", menu, mainMenu, SongButtonPrefab(), new SongDatabaseDataSource());
         Set(songPage, "_refreshOnAwake", true);
         Set(Make("Song Page Text", menu, typeof(Text), typeof(CurrentSongPageText)).GetComponent<CurrentSongPageText>(), "_songContentPage", songPage);
@@ -218,6 +219,7 @@ public class GameScene
         var songState = Make("Song State", menu, typeof(OnSelectedSongStateChanged)).GetComponent<OnSelectedSongStateChanged>();
         songState.IfSongLocked.AddListener(() => buySong.SetActive(true));
         songState.IfSongUnlocked.AddListener(() => buySong.SetActive(false));
+        buySong.SetActive(false);
         Make("Total Beats", menu, typeof(Text), typeof(TotalBeatsUI));
         Button("No Ads", menu, null, typeof(NoAdsButton));
         Button("Restore Purchases", menu, null, typeof(RestorePurchasesButton));
@@ -236,7 +238,7 @@ public class GameScene
         bar.GetComponent<BeatMarkerBar>().BeatMarkerSpeed = 250f;
         var hitWindow = Make("Hit Window", bar, typeof(RectTransform));
         hitWindow.GetComponent<RectTransform>().sizeDelta = new Vector2(20, 100);
-        Watch(hitWindow.AddComponent<ChangeImageColor>(), EThemeColors.Accent);
+        Set(Watch(hitWindow.AddComponent<ChangeImageColor>(), EThemeColors.Accent), "_refreshOnEnable", true);
         Set(bar.GetComponent<BeatMarkerBar>(), "_hitWindowUi", hitWindow.GetComponent<RectTransform>());
         Make("Beat Indicator", go, typeof(BeatIndicator), typeof(ActivateDuringGameSession));
     }

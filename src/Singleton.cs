@@ -19,15 +19,4 @@ public class Singleton<T> : BaseBehavior where T : MonoBehaviour
             return _instance;
         }
     }
-
-    protected override void Awake()
-    {
-        base.Awake();
-
-        // The first instance to wake is kept, so later lookups need not search the scene.
-        if (!_instance)
-        {
-            _instance = this as T;
-        }
-    }
 }

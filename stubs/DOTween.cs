@@ -13,13 +13,12 @@ namespace DG.Tweening
     public delegate void DOSetter<in T>(T pNewValue);
 
     /// <summary>
-    /// The curve a tween's time follows. OutQuad is the default of a new tween.
+    /// The curve a tween's time follows. Linear is the default of a new tween.
     /// </summary>
     public enum Ease
     {
         Linear,
         InOutSine,
-        OutQuad,
         OutBack
     }
 
@@ -83,7 +82,7 @@ namespace DG.Tweening
     {
         internal readonly Object Target;
         internal int LoopCount = 1;
-        internal Ease EaseType = Ease.OutQuad;
+        internal Ease EaseType = Ease.Linear;
         internal TweenCallback OnCompleteCallback;
         private readonly float _duration;
         private readonly Action<float> _apply;
@@ -133,8 +132,6 @@ namespace DG.Tweening
         {
             switch (EaseType)
             {
-                case Ease.Linear:
-                    return t;
                 case Ease.InOutSine:
                     return (float)(1 - Math.Cos(Math.PI * t)) / 2;
                 case Ease.OutBack:
@@ -142,7 +139,7 @@ namespace DG.Tweening
                     t -= 1;
                     return t * t * ((overshoot + 1) * t + overshoot) + 1;
                 default:
-                    return t * (2 - t);
+                    return t;
             }
         }
     }

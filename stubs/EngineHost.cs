@@ -303,7 +303,7 @@ namespace UnityEngine
                     continue;
                 if (type.IsArray)
                     field.SetValue(component, Array.CreateInstance(type.GetElementType(), 0));
-                else if (type == typeof(UnityEvent) || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) || (type.IsClass && type.IsDefined(typeof(SerializableAttribute), false)))
+                else if (type == typeof(UnityEvent) || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) || (type.IsClass && type != typeof(string) && type.IsDefined(typeof(SerializableAttribute), false)))
                     field.SetValue(component, Activator.CreateInstance(type, true));
             }
         }
