@@ -207,7 +207,7 @@ public class GameScene
     private void BuildMainMenu(UIElement mainMenu, UIElement shop)
     {
         var menu = mainMenu.gameObject;
-        Set(Watch(Label("Title", menu, "Swipe the Beat").gameObject.AddComponent<ChangeTextColor>(), EThemeColors.Text), "_refreshOnEnable", true);
+        Set(Watch(Label("Title", menu, "Rhythm").gameObject.AddComponent<ChangeTextColor>(), EThemeColors.Text), "_refreshOnEnable", true);
         var songPage = Page("Song Page", menu, mainMenu, SongButtonPrefab(), new SongDatabaseDataSource());
         Set(songPage, "_refreshOnAwake", true);
         Set(Make("Song Page Text", menu, typeof(Text), typeof(CurrentSongPageText)).GetComponent<CurrentSongPageText>(), "_songContentPage", songPage);

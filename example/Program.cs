@@ -84,9 +84,9 @@ public static class Program
     /// </summary>
     private static void Inspect(GameScene scene, string argument)
     {
-        var words = argument.Split(' ');
-        var path = words[0].Split('/');
-        var go = scene.Find(path[0]);
+        var method = argument.Substring(argument.LastIndexOf(' ') + 1);
+        var path = argument.Substring(0, Math.Max(0, argument.LastIndexOf(' '))).Split('/');
+        var go = GameScene.All(scene.Root.transform).Select(t => t.gameObject).FirstOrDefault(g => g.name == path[0]);
         var targets = go != null ? go.GetComponents<Component>() : new object[] { Resources.Load<UnityEngine.Object>(path[0]) };
         if (path.Length > 1)
             targets = targets.SelectMany(t => t.GetType().GetProperties().Select(p => p.GetValue(t)).OfType<System.Collections.IEnumerable>())
@@ -94,11 +94,11 @@ public static class Program
         var flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
         foreach (var target in targets.Where(t => t != null))
         {
-            var method = target.GetType().GetMethod(words.Last(), flags);
-            if (method != null && method.IsDefined(typeof(FullInspector.InspectorButtonAttribute)))
+            var button = target.GetType().GetMethod(method, flags);
+            if (button != null && button.IsDefined(typeof(FullInspector.InspectorButtonAttribute)))
             {
-                method.Invoke(target, null);
-                Console.WriteLine("pressed " + words.Last());
+                button.Invoke(target, null);
+                Console.WriteLine("pressed " + method);
                 return;
             }
         }
@@ -122,7 +122,8 @@ public static class Program
                 Console.WriteLine("  image " + t.gameObject.name + ": " + image.color + (image.sprite ? " sprite " + image.sprite.name : ""));
             var sprite = t.GetComponent<SpriteRenderer>();
             if (sprite != null)
-                Console.WriteLine("  sprite " + t.gameObject.name + ": " + sprite.color + (sprite.sprite ? " " + sprite.sprite.name : "") + " at " + t.localPosition);
+                Console.WriteLine("  sprite " + t.gameObject.name + ": " + sprite.color + (sprite.sprite ? " " + sprite.sprite.name : "") + " at " + t.localPosition
+                    + string.Concat(t.Cast<Transform>().Select(child => " with " + child.gameObject.name)));
         }
         Console.WriteLine("  camera background: " + scene.Camera.backgroundColor);
     }
