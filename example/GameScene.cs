@@ -168,7 +168,6 @@ public class GameScene
 
         Camera = Make("Main Camera", Root, typeof(Camera)).GetComponent<Camera>();
         Camera.transform.localPosition = new Vector3(0, 0, -10);
-        Camera.backgroundColor = Hex("#202020");
         Watch(Camera.gameObject.AddComponent<ChangeCameraBackgroundColor>(), EThemeColors.Background);
 
         Hero = Make("Ball", Root, typeof(SpriteRenderer), typeof(LoadCurrentCharacterSprite), typeof(TweenBasedMotor), typeof(BeatBallExtraLives));
@@ -207,7 +206,7 @@ public class GameScene
     private void BuildMainMenu(UIElement mainMenu, UIElement shop)
     {
         var menu = mainMenu.gameObject;
-        Set(Watch(Label("Title", menu, "Rhythm").gameObject.AddComponent<ChangeTextColor>(), EThemeColors.Text), "_refreshOnEnable", true);
+        Watch(Label("Title", menu, "Rhythm").gameObject.AddComponent<ChangeTextColor>(), EThemeColors.Text);
         var songPage = Page("Song Page", menu, mainMenu, SongButtonPrefab(), new SongDatabaseDataSource());
         Set(songPage, "_refreshOnAwake", true);
         Set(Make("Song Page Text", menu, typeof(Text), typeof(CurrentSongPageText)).GetComponent<CurrentSongPageText>(), "_songContentPage", songPage);
@@ -238,7 +237,7 @@ public class GameScene
         bar.GetComponent<BeatMarkerBar>().BeatMarkerSpeed = 250f;
         var hitWindow = Make("Hit Window", bar, typeof(RectTransform));
         hitWindow.GetComponent<RectTransform>().sizeDelta = new Vector2(20, 100);
-        Set(Watch(hitWindow.AddComponent<ChangeImageColor>(), EThemeColors.Accent), "_refreshOnEnable", true);
+        Watch(hitWindow.AddComponent<ChangeImageColor>(), EThemeColors.Accent);
         Set(bar.GetComponent<BeatMarkerBar>(), "_hitWindowUi", hitWindow.GetComponent<RectTransform>());
         Make("Beat Indicator", go, typeof(BeatIndicator), typeof(ActivateDuringGameSession));
     }

@@ -15,6 +15,14 @@ public class BBZ_ColorThemePicker : MonoBehaviour, IColorThemePicker, IPlayerCom
         SelectedColorTheme = ScriptableObjectSingleton<ColorThemesDatabase>.Instance.ColorThemes.FirstOrDefault();
     }
 
+    /// <summary>
+    /// Tells the observers, which have registered on their Awake, of the first theme.
+    /// </summary>
+    private void Start()
+    {
+        OnColorThemeSelected(this);
+    }
+
     public void SelectColorTheme(ColorTheme colorTheme)
     {
         SelectedColorTheme = colorTheme;

@@ -3,7 +3,6 @@
 /// </summary>
 public interface IHighscoreKeeper
 {
-    int GetCurrentSongHighscore();
     int GetHighscore(string itemName);
     bool CheckForHighscore(string itemName, int score);
 }
