@@ -105,8 +105,8 @@ namespace UnityEngine
         /// </summary>
         public static void Restart()
         {
-            foreach (var go in SceneObjects.ToList())
-                if (go.transform.parent == null) Destroy(go);
+            foreach (var component in SceneObjects.SelectMany(go => go.Components)) component._destroyed = true;
+            foreach (var go in SceneObjects) go._destroyed = true;
             foreach (var asset in Resources.Assets.Values) asset._destroyed = true;
             Resources.Assets.Clear();
             SceneObjects.Clear();
@@ -190,34 +190,6 @@ namespace UnityEngine
                     SendMessage(behaviour, "OnApplicationPause", false);
                 }
             }
-        }
-
-        internal static void Destroy(Object obj)
-        {
-            var go = obj as GameObject;
-            if (go != null)
-            {
-                if (go.activeInHierarchy && go.InScene) Deactivate(go);
-                foreach (var child in go.transform.Children.ToList()) Destroy(child.gameObject);
-                foreach (var component in go.Components) Forget(component);
-                if (go.transform.parent != null) go.transform.parent.Children.Remove(go.transform);
-                SceneObjects.Remove(go);
-            }
-            else if (obj is Component)
-            {
-                var behaviour = obj as MonoBehaviour;
-                if (behaviour != null) Disable(behaviour);
-                ((Component)obj).gameObject.Components.Remove((Component)obj);
-                Forget((Component)obj);
-            }
-            obj._destroyed = true;
-        }
-
-        private static void Forget(Component component)
-        {
-            component._destroyed = true;
-            _behaviours.Remove(component as MonoBehaviour);
-            _coroutines.RemoveAll(c => c.Owner == component);
         }
 
         /// <summary>

@@ -28,7 +28,6 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object { return EngineHost.Clone(original, null); }
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return EngineHost.Clone(original, parent); }
-        public static void Destroy(Object obj) { EngineHost.Destroy(obj); }
 
         /// <summary>
         /// One scene is ever loaded here, so every object already outlives it.
@@ -156,7 +155,6 @@ namespace UnityEngine
         public Vector3 localScale = Vector3.one;
 
         public Transform parent { get { return _parent; } }
-        public int childCount { get { return Children.Count; } }
         internal Transform Root { get { return _parent == null ? this : _parent.Root; } }
 
         public Vector3 localEulerAngles
@@ -185,13 +183,14 @@ namespace UnityEngine
         {
             var wasActive = gameObject.activeInHierarchy;
             var world = position;
+            var worldScale = lossyScale;
             if (_parent != null) _parent.Children.Remove(this);
             _parent = newParent;
             if (_parent != null) _parent.Children.Add(this);
             if (worldPositionStays)
             {
                 position = world;
-                localScale = _parent == null ? localScale : Divide(localScale, _parent.lossyScale);
+                localScale = _parent == null ? worldScale : Divide(worldScale, _parent.lossyScale);
             }
             EngineHost.ActiveStateChanged(gameObject, wasActive);
         }
@@ -351,11 +350,9 @@ namespace UnityEngine
         public static void Quit() { EngineHost.HasQuit = true; }
     }
 
-    public class YieldInstruction { }
+    public sealed class WaitForEndOfFrame { }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal readonly MonoBehaviour Owner;
         internal readonly Stack<IEnumerator> Routines = new Stack<IEnumerator>();
