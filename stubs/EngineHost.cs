@@ -136,12 +136,6 @@ namespace UnityEngine
             else Activate(go);
         }
 
-        internal static void SetEnabledState(MonoBehaviour behaviour, bool enabled)
-        {
-            if (enabled) Enable(behaviour);
-            else Disable(behaviour);
-        }
-
         private static void Activate(GameObject go)
         {
             foreach (var behaviour in go.Components.OfType<MonoBehaviour>().ToList())
@@ -165,14 +159,14 @@ namespace UnityEngine
                 behaviour._awoken = true;
                 SendMessage(behaviour, "Awake");
             }
-            if (behaviour._isEnabled || !behaviour.enabled || !behaviour.gameObject.activeInHierarchy || !behaviour) return;
+            if (behaviour._isEnabled || !behaviour.gameObject.activeInHierarchy) return;
             behaviour._isEnabled = true;
             SendMessage(behaviour, "OnEnable");
         }
 
         private static void Disable(MonoBehaviour behaviour)
         {
-            _coroutines.RemoveAll(c => c.Owner == behaviour && !behaviour.gameObject.activeInHierarchy);
+            _coroutines.RemoveAll(c => c.Owner == behaviour);
             if (!behaviour._isEnabled) return;
             behaviour._isEnabled = false;
             SendMessage(behaviour, "OnDisable");
@@ -333,7 +327,6 @@ namespace UnityEngine
             {
                 var clone = (Component)Activator.CreateInstance(component.GetType(), true);
                 clone._gameObject = copy;
-                if (component is Behaviour) ((Behaviour)clone).enabled = ((Behaviour)component).enabled;
                 copy.Components.Add(clone);
                 map[component] = clone;
             }

@@ -51,22 +51,7 @@ namespace UnityEngine
         public T GetComponentInChildren<T>() { return _gameObject.GetComponentInChildren<T>(); }
     }
 
-    public class Behaviour : Component
-    {
-        private bool _enabled = true;
-
-        public bool enabled
-        {
-            get { return _enabled; }
-            set
-            {
-                if (_enabled == value) return;
-                _enabled = value;
-                if (this is MonoBehaviour && _gameObject.activeInHierarchy)
-                    EngineHost.SetEnabledState((MonoBehaviour)this, value);
-            }
-        }
-    }
+    public class Behaviour : Component { }
 
     public class MonoBehaviour : Behaviour
     {
