@@ -69,7 +69,8 @@ public class BeatIndicator : SBB_BaseBehavior
         if (_currentEvent != events[0])
         {
             _currentEvent = events[0];
-            _max = Mathf.Abs(_currentEvent.StartSample - time);
+            // At least one sample, so a beat first seen at the current sample gives 0 and not 0/0.
+            _max = Mathf.Max(1, Mathf.Abs(_currentEvent.StartSample - time));
         }
 
         var current = Mathf.Abs(_currentEvent.StartSample - time);

@@ -154,6 +154,7 @@ public class BeatMarkerBar : SBB_BaseBehavior
     protected override void OnReset()
     {
         // A reset needs a new session before Update can run again.
+        _currentSession = null;
         ConsumableKoreographyEvents = null;
         ResetMarkers();
     }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using DoozyUI;
@@ -9,6 +10,8 @@ public class BlockCanvasInputWhileShowing : MonoBehaviour
 {
     [SerializeField]
     private UIElement _parentUI;
+
+    private List<UIElement> _blockedUiElements = new List<UIElement>();
 
     private void Awake()
     {
@@ -28,9 +31,10 @@ public class BlockCanvasInputWhileShowing : MonoBehaviour
 
     private void SetAllOtherUiElementsInteractable(bool interactable)
     {
-        // Only elements visible at this moment are affected; an element shown later is not
-        // blocked.
-        var visibleUiElements = UIManager.GetVisibleUIElements();
+        // Only elements visible at this moment are affected, and those blocked on show that have
+        // hidden since; an element shown later is not blocked.
+        var visibleUiElements = UIManager.GetVisibleUIElements().Union(_blockedUiElements).ToList();
+        _blockedUiElements = interactable ? new List<UIElement>() : visibleUiElements;
 
         // Every element except the parent is blocked when it shows and unblocked when it hides.
         foreach(UIElement visibleUiElement in visibleUiElements.Where(visibleElement => !visibleElement.Equals(_parentUI)))

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using FullInspector;
@@ -27,7 +28,7 @@ public class ColorThemesDatabase : ScriptableObjectSingleton<ColorThemesDatabase
 
 	public ColorTheme GetThemeByName(string themeName)
 	{
-		var theme = ColorThemes.FirstOrDefault(t => t.Name.Equals(themeName));
+		var theme = ColorThemes.FirstOrDefault(t => t.Name == themeName);
 		return theme;
 	}
 
@@ -38,7 +39,7 @@ public class ColorThemesDatabase : ScriptableObjectSingleton<ColorThemesDatabase
 	[InspectorButton]
 	private void ExtractMoreThemes() {
 		var allHexCodes = ColorList.text;
-		var singleHexCodes = allHexCodes.Split('\n').ToList();
+		var singleHexCodes = allHexCodes.Split(new[] {'\r', '\n'}, StringSplitOptions.RemoveEmptyEntries).ToList();
 		var numHexColorsPerArray = 5;
 		var chunks = singleHexCodes.ChunkBy(numHexColorsPerArray);
 		// Throws if fewer than _themesToExtract chunks remain after Size.

@@ -37,16 +37,22 @@ public class CurrentPageIndexIndicator : BaseBehavior, IContentPageObserver
         // One index marker is created per page; the page count is fixed from here on.
         InstantiateIndexes(_contentPage.TotalPages);
 
-        //Instantiate the selector and move it to the 0th index
+        //Instantiate the selector and move it to the current index
         _selectorInstance = GameObjectPool.Allocate(_selectorPrefab);
         _selectorInstance.transform.SetParent(transform);
         _selectorInstance.transform.localScale = Vector3.one;
         // With zero pages there is no first index and this throws.
-        MoveSelectorTo(_indexInstances[0].transform);
+        MoveSelectorTo(_indexInstances[_contentPage.CurrentIndex].transform);
     }
 
     public void OnCurrentPageChanged(IContentPage contentPage)
     {
+        // A change before Start is shown by Initialize, which moves the selector to the current page.
+        if(_selectorInstance == null)
+        {
+            return;
+        }
+
         // The page index must be below the number of markers built in Initialize.
         MoveSelectorTo(_indexInstances[contentPage.CurrentIndex].transform);
     }

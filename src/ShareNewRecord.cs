@@ -38,7 +38,8 @@ public class ShareNewRecord : MonoBehaviour
         else
         {
             // Remembers that permission was asked for, so the share can be retried when the app
-            // resumes.
+            // resumes; returning from the permission dialog is not a share.
+            IsSharing = false;
             _ask = true;
             SPAndroidShare.AskPermission();
         }
@@ -80,6 +81,7 @@ public class ShareNewRecord : MonoBehaviour
 
         if (SPAndroidShare.CheckPermissions())
         {
+            IsSharing = true;
             StartCoroutine(Screenshot());
         }
     }

@@ -148,6 +148,7 @@ namespace UnityEngine
     public static class Mathf
     {
         public static int Abs(int value) { return Math.Abs(value); }
+        public static int Max(int a, int b) { return Math.Max(a, b); }
         public static float Abs(float value) { return Math.Abs(value); }
         public static float Clamp01(float value) { return value < 0 ? 0 : value > 1 ? 1 : value; }
         public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }

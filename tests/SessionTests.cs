@@ -132,6 +132,7 @@ public class SessionTests : GameTest
         Assert.True(Click("Extra Life Button"));
         Assert.Equal("Next round you will have 1 more life", Text("Info Text"));
         Click("Info Close");
+        Assert.True(DoozyUI.UIManager.GetUiElements("Loading Screen", GameScene.Category)[0].CanvasGroup.blocksRaycasts);
         BackToMenu();
 
         Play(0);

@@ -104,9 +104,11 @@ public class ShopTests : GameTest
         Assert.Equal("Cube", Scene.Find<Image>("Selected Character").sprite.name);
 
         RestartApp();
-        Click("Shop Button");
-        Click("Next Character");
+        EngineHost.Click(Scene.Find("Shop Button"));
+        EngineHost.Click(Scene.Find("Next Character"));
+        EngineHost.Step(0f);
         Assert.Equal(Color.white, Scene.Find<Image>("Character Image").color);
+        Assert.Equal(Scene.Find("Character Page Index").transform.GetChild(1), SelectorIndex());
     }
 
     [Fact]
