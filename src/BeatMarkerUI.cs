@@ -24,7 +24,7 @@ public class BeatMarkerUI : FullInspector.BaseBehavior
 
     public void Initialize(BeatMarkerSettings settings)
     {
-        HitWindow = settings.HitWindwow;
+        HitWindow = settings.HitWindow;
         ConsumableKoreographyEvent = settings.ConsumableKoreographyEvent;
         _image.color = DefaultColor;
 
@@ -77,11 +77,11 @@ public class BeatMarkerUI : FullInspector.BaseBehavior
 public class BeatMarkerSettings
 {
     public ConsumableKoreographyEvent ConsumableKoreographyEvent { get; protected set; }
-    public RectTransform HitWindwow { get; protected set; }
+    public RectTransform HitWindow { get; protected set; }
 
     public BeatMarkerSettings(ConsumableKoreographyEvent consumableKoreographyEvent, RectTransform hitWindow)
     {
-        HitWindwow = hitWindow;
+        HitWindow = hitWindow;
         ConsumableKoreographyEvent = consumableKoreographyEvent;
     }
 }

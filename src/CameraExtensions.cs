@@ -7,8 +7,8 @@ public static class CameraExtensions {
     public static Bounds GetBounds(this Camera camera) {
         // Half-width is half-height times aspect; size 5 on a 1920×1080 screen gives about 8.89.
         var cameraWidth = camera.orthographicSize*Screen.width/Screen.height;
-        var screeBounds = new Bounds( camera.transform.position, new Vector3(cameraWidth * 2.0f, camera.orthographicSize * 2.0f, 0.0f));
-        return screeBounds;
+        var screenBounds = new Bounds( camera.transform.position, new Vector3(cameraWidth * 2.0f, camera.orthographicSize * 2.0f, 0.0f));
+        return screenBounds;
     }
 
     public static float GetMaxX(this Camera camera) {

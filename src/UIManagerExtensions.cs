@@ -9,7 +9,7 @@ using UnityEngine;
 public static class UIManagerExtensions
 {
     #region constants
-    private const string UiCatrgory = "InGame";
+    private const string UiCategory = "InGame";
     private const string InfoPromptName = "Info Prompt";
     private const string LoadingScreenName = "Loading Screen";
     #endregion
@@ -18,7 +18,7 @@ public static class UIManagerExtensions
     public static void ShowInfoPanel(this DoozyUI.UIManager uiManager, string text, bool animateCloseButton = true, Action onCloseCallback = null)
     {
         // Takes the first element with this name; if none exists, indexing [0] throws.
-        UIElement infoPrompt = UIManager.GetUiElements(InfoPromptName, UiCatrgory)[0];
+        UIElement infoPrompt = UIManager.GetUiElements(InfoPromptName, UiCategory)[0];
         var panel = infoPrompt.GetComponent<InfoPromptPanel>();
 
         panel.EnableCloseButtonAnimation(animateCloseButton);
@@ -55,12 +55,12 @@ public static class UIManagerExtensions
 
     private static void ShowPanel(string panelName)
     {
-        UIManager.ShowUiElement(panelName, UiCatrgory);
+        UIManager.ShowUiElement(panelName, UiCategory);
     }
 
     private static void HidePanel(string panelName)
     {
-        UIManager.HideUiElement(panelName, UiCatrgory);
+        UIManager.HideUiElement(panelName, UiCategory);
     }
     #endregion
 }
