@@ -17,9 +17,9 @@ public class BBZ_HighscoreKeeper : MonoBehaviour, IHighscoreKeeper, IPlayerCompo
 
     public int GetCurrentSongHighscore() {
         // Player is set by whoever registers this component; until then it is null.
-        var songSelector = Player.GetPlayerComponent<ISongSelector>().SelectedSong;
+        var song = Player.GetPlayerComponent<ISongSelector>().SelectedSong;
 
-        var score = _records[songSelector.Name].Value;
+        var score = _records[song.Name].Value;
         return score;
     }
 

@@ -106,7 +106,7 @@ public class BeatMarkerBar : SBB_BaseBehavior
 
                 // First cannot throw here, because the event was just found among the active
                 // markers.
-                BeatMarkerUI activeBeatMarker = ActiveBeatMarkers.First(lbeatMarker => lbeatMarker.ConsumableKoreographyEvent.Equals(consumableKoreographyEvent));
+                BeatMarkerUI activeBeatMarker = ActiveBeatMarkers.First(beatMarker => beatMarker.ConsumableKoreographyEvent.Equals(consumableKoreographyEvent));
                 RemoveBeatMarker(activeBeatMarker);
             }
         }

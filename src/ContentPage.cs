@@ -9,7 +9,7 @@ using FullInspector;
 /// Visualizes the data provided through GetDataItems in IList source.
 /// Used in the shop when paginating through a list of data items
 /// </summary>
-public abstract class ContentPage<T2> : BaseBehavior, IContentPage, IObservable<IContentPageObserver>
+public abstract class ContentPage<T> : BaseBehavior, IContentPage, IObservable<IContentPageObserver>
 {
     public int VisualizersPerPage { get; set; }
     public GameObject DataVisualizerPrefab { get; set; }
@@ -24,11 +24,11 @@ public abstract class ContentPage<T2> : BaseBehavior, IContentPage, IObservable<
     private UIButton _previousPageButton;
 
     [SerializeField]
-    public IDataSource<T2> DataSource { get; protected set; }
+    public IDataSource<T> DataSource { get; protected set; }
 
-    private List<IDataItemVisualizer<T2>> _dataVisualizerInstances;
+    private List<IDataItemVisualizer<T>> _dataVisualizerInstances;
 
-    private List<List<T2>> _dataGroups;
+    private List<List<T>> _dataGroups;
     [SerializeField]
     private bool _refreshOnAwake;
     public delegate int IndexIncrementDelegate(int currentIndex);
@@ -36,20 +36,20 @@ public abstract class ContentPage<T2> : BaseBehavior, IContentPage, IObservable<
     event ContentPageEvent CurrentPageChanged;
     private delegate void ContentPageEvent(IContentPage contentPage);
 
-    public List<T2> CurrentGroup { get { return _dataGroups[CurrentIndex]; } }
+    public List<T> CurrentGroup { get { return _dataGroups[CurrentIndex]; } }
 
     protected override void Awake()
     {
         base.Awake();
 
         CurrentIndex = new Observable<int>(0);
-        _dataVisualizerInstances = new List<IDataItemVisualizer<T2>>(VisualizersPerPage);
+        _dataVisualizerInstances = new List<IDataItemVisualizer<T>>(VisualizersPerPage);
 
         int totalItems = DataSource.GetDataItems().Count;
         // With 10 items and 4 per page this gives 3 pages; the list is replaced on the next line
         // by ChunkBy.
         int groupCount = Mathf.CeilToInt((float)totalItems / VisualizersPerPage);
-        _dataGroups = new List<List<T2>>(groupCount);
+        _dataGroups = new List<List<T>>(groupCount);
 
         // With zero items there are no groups, and CurrentGroup then throws.
         _dataGroups = DataSource.GetDataItems().ChunkBy(VisualizersPerPage);
@@ -72,9 +72,9 @@ public abstract class ContentPage<T2> : BaseBehavior, IContentPage, IObservable<
         // Pooled items from the previous page are released first, so they never pile up.
         ClearPage();
 
-        foreach(T2 componentToRepresent in CurrentGroup)
+        foreach(T componentToRepresent in CurrentGroup)
         {
-            IDataItemVisualizer<T2> uiItemInstance = GameObjectPool.Allocate(DataVisualizerPrefab).GetComponent<IDataItemVisualizer<T2>>();
+            IDataItemVisualizer<T> uiItemInstance = GameObjectPool.Allocate(DataVisualizerPrefab).GetComponent<IDataItemVisualizer<T>>();
             // Falls back to this object when no content holder is assigned.
             uiItemInstance.Transform.SetParent(_contentHolder != null ? _contentHolder : transform);
             uiItemInstance.Transform.localScale = Vector3.one;
@@ -83,7 +83,7 @@ public abstract class ContentPage<T2> : BaseBehavior, IContentPage, IObservable<
         }
     }
 
-    protected void OnPageItemAdded(IDataItemVisualizer<T2> uiItem, T2 componentToRepresent)
+    protected void OnPageItemAdded(IDataItemVisualizer<T> uiItem, T componentToRepresent)
     {
         uiItem.SetDataItem(componentToRepresent);
     }

@@ -15,11 +15,11 @@ public class SBB_KoreographyTrack
         Koreography = koreography;
         KoreographyTrack = Koreography.GetTrackByID(trackId);
 
-        var KoreographyEvents = KoreographyTrack.GetAllEvents();
+        var koreographyEvents = KoreographyTrack.GetAllEvents();
         // One wrapper per track event, in the order GetAllEvents returns them.
-        ConsumableKoreographyEvents = new List<ConsumableKoreographyEvent>(KoreographyEvents.Count);
+        ConsumableKoreographyEvents = new List<ConsumableKoreographyEvent>(koreographyEvents.Count);
 
-        foreach (var koreographyEvent in KoreographyEvents)
+        foreach (var koreographyEvent in koreographyEvents)
             ConsumableKoreographyEvents.Add(new ConsumableKoreographyEvent(this, koreographyEvent));
 
         EventHitWindowInMs = eventHitWindowInMs;
