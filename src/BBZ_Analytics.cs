@@ -31,7 +31,7 @@ public class BBZ_Analytics {
 			{"consumable_amount", consumableAmount},
 			{"consumable_balance", consumableBalance},
 			{"item_received", itemReceived},
-			{"session_number", (AnalyticsSessionTracker.Instance.TotalSessions)}
+			{"session_number", AnalyticsSessionTracker.Instance.TotalSessions}
 		};
 		// Reported as a custom event named consumable_spent.
 		AnalyticsEvent.Custom(
@@ -42,20 +42,20 @@ public class BBZ_Analytics {
 	public void LevelFail(string levelName, int collectedBeats, bool usedShieldBoost, bool usedBeatMultiplierBoost,
 	                        int highscore) {
 		IDictionary<string, object> data = new Dictionary<string, object> {
-			{"collected_beats", (collectedBeats)},
-			{"used_shield_boost", (usedShieldBoost)},
-			{"used_beat_multiplier_boost", (usedBeatMultiplierBoost)},
+			{"collected_beats", collectedBeats},
+			{"used_shield_boost", usedShieldBoost},
+			{"used_beat_multiplier_boost", usedBeatMultiplierBoost},
 			{"highscore", highscore},
-			{"session_number", (AnalyticsSessionTracker.Instance.TotalSessions)}
+			{"session_number", AnalyticsSessionTracker.Instance.TotalSessions}
 		};
 		AnalyticsEvent.LevelFail(levelName, data);
 	}
 
 	public void SharedHighscore(string currentMenuName, int highscore) {
 		IDictionary<string, object> data = new Dictionary<string, object> {
-			{"current_menu", (currentMenuName)},
+			{"current_menu", currentMenuName},
 			{"highscore", highscore},
-			{"session_number", (AnalyticsSessionTracker.Instance.TotalSessions)}
+			{"session_number", AnalyticsSessionTracker.Instance.TotalSessions}
 		};
 		AnalyticsEvent.Custom("shared_highscore", data);
 	}

@@ -77,7 +77,7 @@ public class BeatIndicator : SBB_BaseBehavior
 
         // Ratio falls from 1 when a beat is first seen to 0 at the beat; for example 44100 of
         // 88200 samples left gives 0.5.
-        var normalizedScale = ((float)current)/((float) _max);
+        var normalizedScale = (float)current / _max;
 
         transform.localScale = Vector3.Lerp(_originalScale,_startingScale, normalizedScale);
     }

@@ -112,7 +112,7 @@ public abstract class ContentPage<T> : BaseBehavior, IContentPage, IObservable<I
     private void IterateCurrentGroupIndex(IndexIncrementDelegate iterationDelegate)
     {
         //Iterate to the next or previous page by 1, looping past the last group index to 0, and going past index 0 to the  last groups index 
-        CurrentIndex = Mathf.RoundToInt(Mathf.Repeat((iterationDelegate(CurrentIndex)), _dataGroups.Count));
+        CurrentIndex = Mathf.RoundToInt(Mathf.Repeat(iterationDelegate(CurrentIndex), _dataGroups.Count));
         // Mathf.Repeat wraps the index; with 3 pages, Previous from 0 gives 2 and Next from 2
         // gives 0.
         RefreshPage();

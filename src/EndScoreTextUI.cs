@@ -7,6 +7,6 @@ public class EndScoreTextUI : SBB_BaseBehavior
 {
     protected override void OnSessionEnded(SBB_GameSession session, EndOfSessionResult result)
     {
-        base.GetComponent<Text>().text = result.BeatsCollectedInSession.ToString();
+        GetComponent<Text>().text = result.BeatsCollectedInSession.ToString();
     }
 }

@@ -70,7 +70,7 @@ public abstract class PurchaseGateButton : UIButtonOnClickAction, IPurchaseMaker
         if (!purchaseData.PurchaseItem.Equals(ItemToBuy))
             return;
 
-        SetButtonState(global::GateButtonState.Unlocked);
+        SetButtonState(GateButtonState.Unlocked);
     }
 
     public virtual void SetDataItem(IPurchaseItem item)
@@ -85,7 +85,7 @@ public abstract class PurchaseGateButton : UIButtonOnClickAction, IPurchaseMaker
 
     private void RefreshButtonState()
     {
-        SetButtonState(ItemIsUnlocked ? global::GateButtonState.Unlocked : global::GateButtonState.Locked);
+        SetButtonState(ItemIsUnlocked ? GateButtonState.Unlocked : GateButtonState.Locked);
     }
 
     protected virtual void OnInitialized()
@@ -98,10 +98,10 @@ public abstract class PurchaseGateButton : UIButtonOnClickAction, IPurchaseMaker
 
         switch (GateButtonState)
         {
-            case global::GateButtonState.Locked:
+            case GateButtonState.Locked:
                 OnGateButtonLocked();
                 break;
-            case global::GateButtonState.Unlocked:
+            case GateButtonState.Unlocked:
                 OnGateButtonUnlocked();
                 break;
         }
